@@ -1,0 +1,7 @@
+namespace ClipperLib
+{
+  /// <summary>
+  /// Left or right bound that an edge belongs to.
+  /// </summary>
+  internal enum EdgeSide { esLeft, esRight };
+}
