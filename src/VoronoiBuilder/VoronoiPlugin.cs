@@ -6,6 +6,7 @@ using CamBam.CAD;
 using CamBam.Geom;
 using CamBam.UI;
 using CamBam.Util;
+using Region = CamBam.CAD.Region;
 
 namespace VoronoiBuilder
 {
