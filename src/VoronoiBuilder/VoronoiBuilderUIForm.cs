@@ -1,7 +1,6 @@
 using CamBam.CAD;
 using CamBam.Geom;
 using CamBam.UI;
-using CamBam.Util;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.Geometries.Utilities;
 using NetTopologySuite.Triangulate;
