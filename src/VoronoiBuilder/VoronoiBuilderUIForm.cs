@@ -128,10 +128,11 @@ namespace VoronoiBuilder {
 			var builder = new VoronoiDiagramBuilder { ClipEnvelope = clip };
 			builder.SetSites(seeds);
 			var subdivision = builder.GetSubdivision();
+			Geometry clipBox = factory.ToGeometry(clip);
 			// Not GetDiagram: on a regular grid a cell gets twin corners a rounding error apart and crosses itself,
 			// so the corners are rounded before the cell is clipped.
 			Geometry cells = Params.shapeIndex == 1 ? subdivision.GetTriangles(factory) : factory.BuildGeometry(subdivision.GetVoronoiCellPolygons(factory).Select(cell =>
-				factory.CreatePolygon(cell.Coordinates.Select(c => new Coordinate(Math.Round(c.X, 6), Math.Round(c.Y, 6))).ToArray()).Intersection(factory.ToGeometry(clip))).ToList());
+				factory.CreatePolygon(cell.Coordinates.Select(c => new Coordinate(Math.Round(c.X, 6), Math.Round(c.Y, 6))).ToArray()).Intersection(clipBox)).ToList());
 			Geometry area = factory.CreatePolygon();
 			foreach (Polyline polyline in polylines)
 				area = area.SymmetricDifference(factory.CreatePolygon(polyline.Points.Append(polyline.Points[0]).Select(p => new Coordinate(p.X, p.Y)).ToArray()));
