@@ -9,6 +9,9 @@ using VoronoiBuilder;
 using Xunit;
 
 namespace Tests {
+	class Text : Entity {
+	}
+
 	public class PluginTests {
 		public PluginTests() {
 			Params.shapeIndex = 0;
@@ -60,7 +63,7 @@ namespace Tests {
 			Params.detailIndex = 6;
 			var points = new PointList();
 			points.Points.AddRange(new[] { new Point3F(10, 10, 0), new Point3F(90, 10, 0), new Point3F(50, 90, 0) });
-			Layer layer = Run(Program.Box(0, 0, 100, 100), points);
+			Layer layer = Run(Program.Box(0, 0, 100, 100), points, new Text());
 			Assert.Equal(Params.layerName, layer.Name);
 			Assert.Equal(3, ((Polyline)layer.Entities.Single()).Points.Count);
 		}

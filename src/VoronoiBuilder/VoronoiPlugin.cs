@@ -79,8 +79,6 @@ namespace VoronoiBuilder
                         points.Add(p);
                     }
                 }
-                else
-                    havePolygon = false;
             }
             {
                 if (havePolygon)
@@ -104,6 +102,7 @@ namespace VoronoiBuilder
                     VBform.DesktopLocation = new Point(Params.formXpos, Params.formYpos);
                     // Modal, so this handler stays open until the dialog closes.
                     VBform.ShowDialog();
+                    VBform.Dispose();
                     return;
 
                 }

@@ -110,7 +110,7 @@ namespace CamBam.CAD {
 		}
 
 		public void GetExtrema(ref Point3F min, ref Point3F max) {
-			var points = this.SelectMany(e => e is PointList list ? list.Points : e is Region region ? region.OuterCurve.Points : e is Circle circle ? circle.ToPolyline().Points : ((Polyline)e).Points).ToList();
+			var points = this.SelectMany(e => e is PointList list ? list.Points : e is Region region ? region.OuterCurve.Points : e is Circle circle ? circle.ToPolyline().Points : (e as Polyline ?? new Polyline()).Points).ToList();
 			min = new Point3F(points.Min(p => p.X), points.Min(p => p.Y), 0);
 			max = new Point3F(points.Max(p => p.X), points.Max(p => p.Y), 0);
 		}
