@@ -27,10 +27,8 @@ namespace VoronoiBuilder
         {
             VoronoiBuilderUIForm VBform;
             ICADView objView = CamBamUI.MainUI.ActiveView;
-            CADFile f = objView.CADFile;
             object[] sel = objView.SelectedEntities;
             List<Polyline> polylinesFromRegion = new List<Polyline>();
-            List<Polyline> clipPolys = new List<Polyline>();
             List<Point3F> points = new List<Point3F>();
             bool havePolygon = false;
 
