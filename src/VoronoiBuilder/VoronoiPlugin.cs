@@ -28,7 +28,7 @@ namespace VoronoiBuilder
             VoronoiBuilderUIForm VBform;
             ICADView objView = CamBamUI.MainUI.ActiveView;
             object[] sel = objView.SelectedEntities;
-            List<Polyline> polylinesFromRegion = new List<Polyline>();
+            List<Polyline> polylines = new List<Polyline>();
             List<Point3F> points = new List<Point3F>();
             bool havePolygon = false;
 
@@ -45,26 +45,26 @@ namespace VoronoiBuilder
                 {
                     Polyline pl = (Polyline)o;
                     // Arcs become straight segments, so the dialog receives line-only polylines.
-                    polylinesFromRegion.Add(pl.RemoveArcs(Params.posError));
+                    polylines.Add(pl.RemoveArcs(Params.posError));
                     havePolygon = true;
                 }
                 else if (o is Region)
                 {
-                    Polyline aPoly1 = ((Region)o).OuterCurve;
+                    Polyline aPoly = ((Region)o).OuterCurve;
                     // Outer and hole curves go into one flat list with no marker telling them
                     // apart.
-                    polylinesFromRegion.Add(aPoly1.RemoveArcs(Params.posError));
+                    polylines.Add(aPoly.RemoveArcs(Params.posError));
                     Polyline[] plArray = ((Region)o).HoleCurves;
                     foreach (Polyline pl in plArray)
                     {
-                        polylinesFromRegion.Add(pl.RemoveArcs(Params.posError));
+                        polylines.Add(pl.RemoveArcs(Params.posError));
                     }
                     havePolygon = true;
                 }
                 else if (o is Circle)
                 {
                     Polyline aPoly = ((Circle)o).ToPolyline();
-                    polylinesFromRegion.Add(aPoly.RemoveArcs(Params.posError));
+                    polylines.Add(aPoly.RemoveArcs(Params.posError));
                     havePolygon = true;
                 }
                 else if (o is PointList)
@@ -96,7 +96,7 @@ namespace VoronoiBuilder
                     // The extents cover every selected entity, including point lists.
                     sl.GetExtrema(ref min, ref max);
 
-                    VBform = new VoronoiBuilderUIForm(polylinesFromRegion, points, min.X, min.Y, max.X, max.Y);
+                    VBform = new VoronoiBuilderUIForm(polylines, points, min.X, min.Y, max.X, max.Y);
                     VBform.DesktopLocation = new Point(Params.formXpos, Params.formYpos);
                     // Modal, so this handler stays open until the dialog closes.
                     VBform.ShowDialog();
