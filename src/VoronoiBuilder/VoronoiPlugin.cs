@@ -78,36 +78,31 @@ namespace VoronoiBuilder
                     }
                 }
             }
+            if (havePolygon)
             {
-                if (havePolygon)
+                if (objView.Selection.Count == 0)
                 {
-                    if (objView.Selection.Count == 0)
-                    {
-                        MessageBox.Show(TextTranslation.Translate("No items selected"));
-                        return;
-                    }
-
-                    ShapeList sl = new ShapeList();
-                    sl.AddSelectedEntities(objView);
-
-                    Point3F min = new Point3F(0.0, 0.0, 0.0);
-                    Point3F max = new Point3F(0.0, 0.0, 0.0);
-
-                    // The extents cover every selected entity, including point lists.
-                    sl.GetExtrema(ref min, ref max);
-
-                    VBform = new VoronoiBuilderUIForm(polylines, points, min.X, min.Y, max.X, max.Y);
-                    VBform.DesktopLocation = new Point(Params.formXpos, Params.formYpos);
-                    // Modal, so this handler stays open until the dialog closes.
-                    VBform.ShowDialog();
-                    VBform.Dispose();
+                    MessageBox.Show(TextTranslation.Translate("No items selected"));
                     return;
-
                 }
-                else
-                    MessageBox.Show(TextTranslation.Translate("You must select at least one closed shape."));
+
+                ShapeList sl = new ShapeList();
+                sl.AddSelectedEntities(objView);
+
+                Point3F min = new Point3F(0.0, 0.0, 0.0);
+                Point3F max = new Point3F(0.0, 0.0, 0.0);
+
+                // The extents cover every selected entity, including point lists.
+                sl.GetExtrema(ref min, ref max);
+
+                VBform = new VoronoiBuilderUIForm(polylines, points, min.X, min.Y, max.X, max.Y);
+                VBform.DesktopLocation = new Point(Params.formXpos, Params.formYpos);
+                // Modal, so this handler stays open until the dialog closes.
+                VBform.ShowDialog();
+                VBform.Dispose();
             }
-           
+            else
+                MessageBox.Show(TextTranslation.Translate("You must select at least one closed shape."));
         }
     }
 }
